@@ -1,0 +1,6 @@
+using UnityEngine;
+
+
+public  class InAppsSettings :MonoBehaviour  {
+	public static bool IsPurchasSuccessful = true;
+}
