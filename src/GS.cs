@@ -8,7 +8,6 @@
  * leaderboard scores and share the current Score.
  */
 using UnityEngine;
-using UnityEngine.UI;
 using System.Collections;
 using IxlaVel.Gaming.Engine;
 using Prime31;
@@ -126,6 +125,8 @@ public class GS : MonoBehaviour
         {
             PlayerPrefs.SetInt("GameStart", 0);
         }
+
+        GetComponent<SoundManager>().PlayBG();
 
         // When object created, start listening
         NotificationCentre.AddObserver(this, "HideWeightPopUp");
@@ -276,5 +277,51 @@ public class AnimationData
 public class ExtraTexture
 {
     public Texture2D[] texture;
+}
+public enum GameMode
+{
+    Kick,
+    Punch
+}
+public enum GameState
+{
+    Playing,
+    Pause,
+    GameOver
+}
+public enum AnimationType
+{
+    Ideal,
+    Bounce,
+    Kick,
+    Fall,
+    LeftPunch,
+    RightPunch
+}
+/// <summary>
+/// SoundManager.SFXClips indices: SadThief starts the three clips of the thief being hit, SadEnjoy
+/// the four that follow, Grunt the thief's hit on the policeman.
+/// </summary>
+public enum FX_Index
+{
+    SadThief = 3,
+    SadEnjoy = 6,
+    Grunt = 10
+}
+/// <summary>
+/// GameUI.Childs indices of the punch bars.
+/// </summary>
+public enum BarIndex
+{
+    L_Red = 10,
+    R_Red = 11
+}
+/// <summary>
+/// PunchLine and Pointers indices of each side.
+/// </summary>
+public enum PunchDirectory
+{
+    Left = 1,
+    Right = 2
 }
 #endregion

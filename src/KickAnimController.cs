@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using IxlaVel.Gaming.Engine;
 
 public class KickAnimController : MonoBehaviour 
 {
