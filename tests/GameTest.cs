@@ -93,6 +93,32 @@ public abstract class GameTest : IDisposable
 		return Host.Objects.FindLast(go => go.name == name);
 	}
 
+	protected static string Text(string name)
+	{
+		return Find(name).GetComponent<exSpriteFont>().text;
+	}
+
+	protected static int Count(string text, string part)
+	{
+		return text.Split(part).Length - 1;
+	}
+
+	/// <summary>
+	/// Taps the button while the pointer is in its yellow bar.
+	/// </summary>
+	protected static void TapInBar(string button)
+	{
+		RunUntil(() => GS.isCanKick, 10);
+		Host.Step();
+		Tap(button);
+	}
+
+	protected static void TapOutsideBar(string button)
+	{
+		RunUntil(() => !GS.isCanKick, 10);
+		Tap(button);
+	}
+
 	/// <summary>
 	/// Launches, taps the mode on the main menu and runs until the game is ready to be played.
 	/// </summary>

@@ -117,7 +117,7 @@ namespace UnityEngine
 		{
 			if (!mute)
 			{
-				Debug.Log("[sound] " + (clip == null ? "nothing" : clip.name) + (loop ? " (loop)" : string.Empty));
+				Debug.Log("[sound] " + (clip == null ? "nothing" : clip.name));
 			}
 		}
 	}

@@ -16,25 +16,24 @@ namespace IxlaVel.Gaming.Engine
 		#region Private members
 
 		private TextMesh textMesh;
-		private float intervalStart;
+		private float elapsed;
 		private int frames;
 		#endregion
 
 		void Start()
 		{
 			textMesh = GetComponent<TextMesh>();
-			intervalStart = Time.realtimeSinceStartup;
 		}
 
 		void Update()
 		{
 			frames++;
-			float elapsed = Time.realtimeSinceStartup - intervalStart;
+			elapsed += Time.deltaTime;
 			if (elapsed >= UpdateInterval)
 			{
 				textMesh.text = (frames / elapsed).ToString("F1", CultureInfo.InvariantCulture) + " FPS";
 				frames = 0;
-				intervalStart = Time.realtimeSinceStartup;
+				elapsed = 0;
 			}
 		}
 	}
