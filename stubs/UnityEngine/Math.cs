@@ -20,11 +20,6 @@ namespace UnityEngine
 
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F0}, {1:F0})", x, y);
-		}
 	}
 
 	public struct Vector3
@@ -37,8 +32,6 @@ namespace UnityEngine
 			this.y = y;
 			this.z = z;
 		}
-
-		public Vector3(float x, float y) : this(x, y, 0) { }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -113,8 +106,6 @@ namespace UnityEngine
 			this.min = min;
 			this.max = max;
 		}
-
-		public Vector3 center { get { return (min + max) * 0.5f; } }
 
 		public bool Intersects(Bounds other)
 		{
