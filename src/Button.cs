@@ -132,8 +132,7 @@ public class Button : MonoBehaviour
 	{
 		this.DrawRect();
 		lastRectDraw = Time.realtimeSinceStartup;
-		// ChangeButtonUI checks this cache before swapping this object's mesh, and later
-		// overwrites it with child lookups.
+		// ChangeButtonUI checks this cache before swapping this object's mesh.
 		this.chkTextMesh = gameObject.GetComponent<TextMesh>();
 	}
 
@@ -446,8 +445,7 @@ public class Button : MonoBehaviour
 		{
 			this.gameObject.GetComponent<Renderer>().material.SetColor("_Color", effect.Color);
 
-			// The mesh is swapped only while chkTextMesh is null, and that value depends on the
-			// last child lookup as well as on Start.
+			// The mesh is swapped only when this object has no TextMesh.
 			if (this.chkTextMesh == null && effect.Mesh != null)
 			{
 				meshFilter = this.gameObject.GetComponent<MeshFilter>();
@@ -483,12 +481,9 @@ public class Button : MonoBehaviour
 				{
 					_child.Child.GetComponent<Renderer>().material.SetTexture("_MainTex", _child.Texture);
 				}
-				// Replaces the cached TextMesh with this child's, which changes the mesh check at
-				// the top of the next call.
-				chkTextMesh = _child.Child.GetComponent<TextMesh>();
-				if (chkTextMesh == null && _child.Mesh != null)
+				if (_child.Child.GetComponent<TextMesh>() == null && _child.Mesh != null)
 				{
-					meshFilter = this.gameObject.GetComponent<MeshFilter>();
+					meshFilter = _child.Child.GetComponent<MeshFilter>();
 					if (meshFilter != null)
 					{
 						meshFilter.mesh = _child.Mesh;

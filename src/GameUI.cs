@@ -267,7 +267,7 @@ public class GameUI : MonoBehaviour
             SoundSetting(0);
             arg.Container.GetComponent<Button>().Layer[0] = "Base";
             PlayerPrefs.SetInt("Pause", 0);
-            for (int i = 3; i > 1; i--)
+            for (int i = 3; i > 0; i--)
             {
                 Childs[i].SetActive(false);
                 yield return new WaitForSeconds(0.1f);
@@ -310,8 +310,7 @@ public class GameUI : MonoBehaviour
         else
         {
             Score.text = GS.Score.ToString();
-            if (GS.Score % 6 == 0 && GS.Fat > 60)
-                Fat.text = GS.Fat.ToString();
+            Fat.text = GS.Fat.ToString();
         }
 
 

@@ -234,8 +234,8 @@ public class PunchAnimController : MonoBehaviour
 								if(PunchAction != 0)
 								{
 									CurIndexPolishAnim = PunchAction;
-									PunchAction = 0;
 									PolishAnimTyp = PunchAction == (int)PunchDirectory.Left ? AnimationType.LeftPunch : AnimationType.RightPunch;
+									PunchAction = 0;
 									yield return new WaitForSeconds(0f);
 								}
 								else

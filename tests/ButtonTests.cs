@@ -128,6 +128,11 @@ public class ButtonTests : GameTest
 		button.HoverEffect.Texture = hover;
 		button.SelectedEffect.Texture = selected;
 		button.RegularEffect.Mesh = regular;
+		GameObject child = new GameObject("Child");
+		child.AddComponent<MeshRenderer>();
+		child.AddComponent<MeshFilter>();
+		Mesh childMesh = new Mesh();
+		button.RegularEffect.ChildObjects.Add(new ButtonChildEffect { IsEffect = true, Child = child, Mesh = childMesh });
 		button.ClickEffect.IsScaleEffect = true;
 		button.ClickEffect.ButtonScale = new Vector3(3, 3, 1);
 		button.ClickEffect.scaleEffectTime = 0.5f;
@@ -140,6 +145,7 @@ public class ButtonTests : GameTest
 		Host.Pointer(Centre, false);
 		Host.Step();
 		Assert.Same(regular, button.GetComponent<MeshFilter>().mesh);
+		Assert.Same(childMesh, child.GetComponent<MeshFilter>().mesh);
 		button.SetSelcted(true);
 		Assert.Same(selected, button.GetComponent<Renderer>().material.mainTexture);
 	}
