@@ -223,11 +223,11 @@ public class GameUI : MonoBehaviour
         ButtonEventArgs arg = (ButtonEventArgs)extra;
 		if(PlayerPrefs.GetInt("SFX") == 1)
 		{
-			Sfx.material.mainTexture = (Texture)_textures[0];
+			Sfx.material.mainTexture = _textures[0];
 		}
 		else
 		{
-			Sfx.material.mainTexture = (Texture)_textures[1];
+			Sfx.material.mainTexture = _textures[1];
 		}
 
         _soundMnger.PlaySFX(0);
@@ -335,13 +335,13 @@ public class GameUI : MonoBehaviour
             if (PlayerPrefs.GetInt("SFX", 0) == 1)
             {
                 PlayerPrefs.SetInt("SFX", 0);
-				Sfx.material.mainTexture = (Texture)_textures[1];
+				Sfx.material.mainTexture = _textures[1];
                 _soundMnger.MuteAudio(1, true);
             }
             else
             {
                 PlayerPrefs.SetInt("SFX", 1);
-				Sfx.material.mainTexture = (Texture)_textures[0];
+				Sfx.material.mainTexture = _textures[0];
                 _soundMnger.MuteAudio(1, false);
             }
         }

@@ -19,20 +19,20 @@ public class Settings : MonoBehaviour
 		NotificationCentre.AddObserver(this, "ButtonEvents");
 		if (PlayerPrefs.GetInt ("Music") == 1) 
 		{
-			Music.material.mainTexture = (Texture)_textures[0];
+			Music.material.mainTexture = _textures[0];
 		}
 		else
 		{
-			Music.material.mainTexture = (Texture)_textures[2];
+			Music.material.mainTexture = _textures[2];
 		}
 
 		if (PlayerPrefs.GetInt ("SFX") == 1) 
 		{
-			Sfx.material.mainTexture = (Texture)_textures[1];
+			Sfx.material.mainTexture = _textures[1];
 		}
 		else
 		{
-			Sfx.material.mainTexture = (Texture)_textures[3];
+			Sfx.material.mainTexture = _textures[3];
 		}
         StartCoroutine(ApplyEffect(1));
 	}
@@ -93,13 +93,13 @@ public class Settings : MonoBehaviour
             if (PlayerPrefs.GetInt("Music") == 1)
             {
                 PlayerPrefs.SetInt("Music", 0);
-                Music.material.mainTexture = (Texture)_textures[2];
+                Music.material.mainTexture = _textures[2];
                 _soundMnger.MuteAudio(0, true);
             }
             else
             {
                 PlayerPrefs.SetInt("Music", 1);
-                Music.material.mainTexture = (Texture)_textures[0];
+                Music.material.mainTexture = _textures[0];
                 _soundMnger.MuteAudio(0, false);
             }
         }
@@ -108,13 +108,13 @@ public class Settings : MonoBehaviour
             if (PlayerPrefs.GetInt("SFX") > 0)
             {
                 PlayerPrefs.SetInt("SFX", 0);
-                Sfx.material.mainTexture = (Texture)_textures[3];
+                Sfx.material.mainTexture = _textures[3];
                 _soundMnger.MuteAudio(1, true);
             }
             else
             {
                 PlayerPrefs.SetInt("SFX", 1);
-                Sfx.material.mainTexture = (Texture)_textures[1];
+                Sfx.material.mainTexture = _textures[1];
                 _soundMnger.MuteAudio(1, false);
             }
         }
