@@ -94,26 +94,26 @@ public class GameUI : MonoBehaviour
         if (GS.curGameMode == GameMode.Kick)
         {
             Childs[9].SetActive(true);
-            Childs[10].SetActive(false);
-            Childs[11].SetActive(false);
+            Childs[(int)BarIndex.L_Red].SetActive(false);
+            Childs[(int)BarIndex.R_Red].SetActive(false);
         }
         else
         {
             Childs[9].SetActive(false);
             if (punchIndex < 0)
             {
-                Childs[10].SetActive(true);
-                Childs[11].SetActive(true);
+                Childs[(int)BarIndex.L_Red].SetActive(true);
+                Childs[(int)BarIndex.R_Red].SetActive(true);
             }
             else if (punchIndex < 1)
             {
-                Childs[10].SetActive(true);
-                Childs[11].SetActive(false);
+                Childs[(int)BarIndex.L_Red].SetActive(true);
+                Childs[(int)BarIndex.R_Red].SetActive(false);
             }
             else
             {
-                Childs[10].SetActive(false);
-                Childs[11].SetActive(true);
+                Childs[(int)BarIndex.L_Red].SetActive(false);
+                Childs[(int)BarIndex.R_Red].SetActive(true);
             }
         }
     }
@@ -247,10 +247,10 @@ public class GameUI : MonoBehaviour
             }
             else
             {
-                iTween.Pause(Pointers[1]);
-                iTween.Pause(Pointers[2]);
-                Childs[10].SetActive(false);
-                Childs[11].SetActive(false);
+                iTween.Pause(Pointers[(int)PunchDirectory.Left]);
+                iTween.Pause(Pointers[(int)PunchDirectory.Right]);
+                Childs[(int)BarIndex.L_Red].SetActive(false);
+                Childs[(int)BarIndex.R_Red].SetActive(false);
             }
 
             Childs[0].SetActive(true);
@@ -278,7 +278,7 @@ public class GameUI : MonoBehaviour
                 {
                     ShowHelp(0);
                 }
-                iTween.Resume(Childs[11]);
+                iTween.Resume(Childs[(int)BarIndex.R_Red]);
                 iTween.Resume(Pointers[0]);
                 Childs[9].SetActive(true);
             }
@@ -288,10 +288,10 @@ public class GameUI : MonoBehaviour
                 {
                     ShowHelp(HelpIndex);
                 }
-                iTween.Resume(Pointers[1]);
-                iTween.Resume(Pointers[2]);
-                Childs[10].SetActive(true);
-                Childs[11].SetActive(true);
+                iTween.Resume(Pointers[(int)PunchDirectory.Left]);
+                iTween.Resume(Pointers[(int)PunchDirectory.Right]);
+                Childs[(int)BarIndex.L_Red].SetActive(true);
+                Childs[(int)BarIndex.R_Red].SetActive(true);
             }
 
             Childs[0].SetActive(false);

@@ -92,7 +92,7 @@ public class PunchAnimController : MonoBehaviour
 						SetTimerValue(1, 0);
 						_gameUI.SetBar((int)BarIndex.L_Red, false);
 						_gameUI.SetBar((int)BarIndex.R_Red, true);
-						PunchAction = 1;
+						PunchAction = (int)PunchDirectory.Left;
 					}
 					else
 					{
@@ -118,7 +118,7 @@ public class PunchAnimController : MonoBehaviour
 						SetTimerValue(1, 1);
 						_gameUI.SetBar((int)BarIndex.L_Red, true);
 						_gameUI.SetBar((int)BarIndex.R_Red, false);
-						PunchAction = 2;
+						PunchAction = (int)PunchDirectory.Right;
 					}
 					else
 					{
@@ -340,7 +340,7 @@ public class PunchAnimController : MonoBehaviour
 		isStartGame = true;
 		int idx = PunchIndex < 1 ? 1 : 0;
 		SetTimerValue(idx, 1);
-		_gameUI.SetBar(idx+10, false);
+		_gameUI.SetBar(idx + (int)BarIndex.L_Red, false);
 		TimerObj[PunchIndex].transform.parent.GetComponent<Button>().enabled = true;
 		target = reverse ? -7.23f : -9.3f;
 		MovePointer();

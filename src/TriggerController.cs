@@ -28,7 +28,7 @@ public class TriggerController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		speed = (int)GS.curGameMode == 0? GS.PointerSpeed*3.5f : GS.PointerSpeed*0.8f;
+		speed = GS.curGameMode == GameMode.Kick ? GS.PointerSpeed*3.5f : GS.PointerSpeed*0.8f;
 	}
 	
 	// Update is called once per frame
