@@ -87,8 +87,7 @@ public class GamePlay : MonoBehaviour
 	}
 	void SetYelloBarScale(int index)
 	{
-		Vector3 v3 = Vector3.zero;
-		v3 = _YelloBarsTrigger[index].transform.localScale;
+		Vector3 v3 = _YelloBarsTrigger[index].transform.localScale;
 		if(isCanScale)
 		{
 			if(index == 0)
