@@ -136,9 +136,9 @@ public class GameUI : MonoBehaviour
             case "Home":
                 foreach (var item in AnimObjs)
                 {
-                    foreach (Transform date in item.transform)
+                    foreach (Transform child in item.transform)
                     {
-                        date.gameObject.SetActive(false);
+                        child.gameObject.SetActive(false);
                     }
                 }
                 yield return StartCoroutine(ApplyEffect(0));

@@ -288,11 +288,11 @@ public class KickAnimController : MonoBehaviour
 	{
 		reverse = !reverse;
 		float val = reverse ? -6.55f:-11.75f;
-		float isRush = 2.5f;
+		float speedFactor = 2.5f;
 		if(GS.Score % 5 == 0)
 		{
-			isRush = isRush < 4 ? isRush+0.4f : 4;
+			speedFactor = speedFactor < 4 ? speedFactor+0.4f : 4;
 		}
-		iTween.MoveTo(Pointer, iTween.Hash("x", val, "speed", GS.PointerSpeed * isRush, "islocal", true, "easetype", iTween.EaseType.easeInOutSine, "oncomplete", "PointerMovement", "oncompletetarget", gameObject));
+		iTween.MoveTo(Pointer, iTween.Hash("x", val, "speed", GS.PointerSpeed * speedFactor, "islocal", true, "easetype", iTween.EaseType.easeInOutSine, "oncomplete", "PointerMovement", "oncompletetarget", gameObject));
 	}
 }
